@@ -175,20 +175,18 @@ public class AchievementsMananger : MonoBehaviour {
 	{
 		bool completed = false;
 
-		if(index == 0)
-			completed = true;
-
+		// Each game keeps its own record in PlayerPrefs, written by CompletedAchievement.
 		if(Define.CurrentGame == Define.CurrentGameType.DRAGONS_LAIR)
 		{
-
+			completed = PlayerPrefsX.GetBool(Define.CurrentGame.ToString() + "_" + DragonsLairAchievementList[index]);
 		}
 		else if(Define.CurrentGame == Define.CurrentGameType.DRAGONS_LAIR_2)
 		{
-						
+			completed = PlayerPrefsX.GetBool(Define.CurrentGame.ToString() + "_" + DragonsLair2AchievementList[index]);
 		}
 		else if(Define.CurrentGame == Define.CurrentGameType.SPACE_ACE)
 		{
-
+			completed = PlayerPrefsX.GetBool(Define.CurrentGame.ToString() + "_" + SpaceAceAchievementList[index]);
 		}
 		
 		return completed ? "1" : "0";
@@ -198,15 +196,15 @@ public class AchievementsMananger : MonoBehaviour {
 	{
 		if(Define.CurrentGame == Define.CurrentGameType.DRAGONS_LAIR)
 		{
-
+			PlayerPrefsX.SetBool(Define.CurrentGame.ToString() + "_" + DragonsLairAchievementList[index], true);
 		}
 		else if(Define.CurrentGame == Define.CurrentGameType.DRAGONS_LAIR_2)
 		{
-			
+			PlayerPrefsX.SetBool(Define.CurrentGame.ToString() + "_" + DragonsLair2AchievementList[index], true);
 		}
 		else if(Define.CurrentGame == Define.CurrentGameType.SPACE_ACE)
 		{
-			
+			PlayerPrefsX.SetBool(Define.CurrentGame.ToString() + "_" + SpaceAceAchievementList[index], true);
 		}
 	}
 }

@@ -7,8 +7,19 @@ public class DelayScriptOnFirstGameLoad : MonoBehaviour
     public float StartLoadDelay = 2f;
     public static bool DoOnce = false;
 
+    /// <summary>
+    /// The first load waits StartLoadDelay before activating obj; later loads activate it at once.
+    /// </summary>
     public void Start()
     {
+        if (!DoOnce)
+        {
+            StartCoroutine(StartDelay());
+        }
+        else
+        {
+            obj.SetActive(true);
+        }
     }
 
     /// <summary>

@@ -10,7 +10,13 @@ public class FPSDisplay : MonoBehaviour
         deltaTime += (Time.deltaTime - deltaTime) * 0.1f;
     }
 
+    /// <summary>
+    /// Shows the smoothed frame time and the frames per second.
+    /// </summary>
     void OnGUI()
     {
+        float msec = deltaTime * 1000.0f;
+        float fps = 1.0f / deltaTime;
+        GUI.Label(new Rect(0, 0, Screen.width, Screen.height * 2 / 100), string.Format("{0:0.0} ms ({1:0.} fps)", msec, fps));
     }
 }

@@ -210,8 +210,10 @@ public class GameManager : MonoBehaviour
        
         // Saved lives are used only when continuing and above zero. A saved 0 falls back to
         // startingLives (2).
-        currentLives = (Define.Continuing && PlayerPrefs.GetInt("SA_CurrentLives") > 0) ? PlayerPrefs.GetInt("SA_CurrentLives") : startingLives;            
-        currentScore = (Define.Continuing) ? PlayerPrefs.GetInt("SA_CurrentScore") : 0;
+        // SaveGame writes Space Ace's keys with the "SA_" prefix and the others without it.
+        string savePrefix = (Define.CurrentGame == Define.CurrentGameType.SPACE_ACE) ? "SA_" : string.Empty;
+        currentLives = (Define.Continuing && PlayerPrefs.GetInt(savePrefix + "CurrentLives") > 0) ? PlayerPrefs.GetInt(savePrefix + "CurrentLives") : startingLives;            
+        currentScore = (Define.Continuing) ? PlayerPrefs.GetInt(savePrefix + "CurrentScore") : 0;
             
         // Has to run before SetScore and SetLives, because it picks which sprite arrays they write
         // to.

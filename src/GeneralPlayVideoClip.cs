@@ -341,10 +341,10 @@ public class GeneralPlayVideoClip : MonoBehaviour
 						string sceneNum = VideoImporter.GetSceneRoot(NextScene);
 						VideoImporter.CreateNextScene(NextScene,false, GameManager.FlippedScenes.ContainsKey(sceneNum) ? GameManager.FlippedScenes[sceneNum] : false);
 					} else {
-						if(Define.CurrentGame == Define.CurrentGameType.DL1) {
-							// DL1 follows the scene it was given only in ORIGINAL mode with an XML
+						if(Define.CurrentGame == Define.CurrentGameType.DRAGONS_LAIR) {
+							// DRAGONS_LAIR follows the scene it was given only in Arcade mode with an XML
 							// scene list; otherwise the arcade sequence picks the next scene.
-							VideoImporter.CreateNextScene(((GameManager.CurrentGameMode == GameManager.GameMode.ORIGINAL) && VideoImporter.DoingXMLSceneList) ? NextScene : GameManager.GetNextArcadeScene(),false, false);	
+							VideoImporter.CreateNextScene(((GameManager.CurrentGameMode == GameManager.GameMode.Arcade) && VideoImporter.DoingXMLSceneList) ? NextScene : GameManager.GetNextArcadeScene(),false, false);	
 						} else if(Define.CurrentGame == Define.CurrentGameType.DRAGONS_LAIR_2) {
 							string sceneNum = VideoImporter.GetSceneRoot(NextScene);
 							// In DRAGONS_LAIR_2, scene root "4" is never mirrored, even when

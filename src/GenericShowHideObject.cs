@@ -69,12 +69,10 @@ public class GenericShowHideObject : MonoBehaviour
             {
                 tempHide[i].GetComponent<UIPanel>().alpha = 0;
             }
-            // This deactivates tempShow by position in tempHide, and only as many entries as both
-            // arrays share.
+            // The faded-out panels are switched off.
             if (!IgnoreActivationToggle)
             {
-                if (tempShow.Length > i)
-                    tempShow[i].SetActive(false);
+                tempHide[i].SetActive(false);
             }
         }
 

@@ -3,9 +3,13 @@ using UnityEngine;
 public class HideIfNotDevBuild : MonoBehaviour
 {
     /// <summary>
-    /// Does nothing at start.
+    /// Hides its object unless this is a development build.
     /// </summary>
     void Start()
     {
+        if (!Debug.isDebugBuild)
+        {
+            gameObject.SetActive(false);
+        }
     }
 }

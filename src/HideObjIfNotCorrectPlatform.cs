@@ -7,10 +7,11 @@ public class HideObjIfNotCorrectPlatform : MonoBehaviour
 
     void Start()
     {
-        // Only OtherObjs are hidden, and MobileObjs are left as they are.
-        for (int i = 0; i < OtherObjs.Length; i++)
+        // A mobile platform hides OtherObjs; every other platform hides MobileObjs.
+        GameObject[] hidden = Application.isMobilePlatform ? OtherObjs : MobileObjs;
+        for (int i = 0; i < hidden.Length; i++)
         {
-            OtherObjs[i].SetActive(false);
+            hidden[i].SetActive(false);
         }
     }
 

@@ -59,6 +59,7 @@ public class VideoController : MonoBehaviour {
 
 		}
 		GameManager.CurrentVideoClip = this.gameObject;
+		GameManager.ActiveVideoController = this;
 		SetupBtnsForCabinet();
 		MobileFeedback();
 		// The first action is only kept if its difficulty matches the current setting. Otherwise
@@ -702,7 +703,7 @@ public class VideoController : MonoBehaviour {
 				GameManager.IncreaseScore(clipData.actions[currentActionIndex].score);
 			}
 			if(Define.CurrentGame == Define.CurrentGameType.DRAGONS_LAIR) {
-				if(GameManager.CurrentGameMode == GameManager.GameMode.Story) {
+				if(GameManager.CurrentGameMode == GameManager.GameMode.Home) {
 					GameManager.PassedLastScene = true;
 				}
 			}
@@ -826,7 +827,7 @@ public class VideoController : MonoBehaviour {
 		}
 		if (Define.CurrentGame == Define.CurrentGameType.DRAGONS_LAIR) {
 
-			if (GameManager.CurrentGameMode == GameManager.GameMode.Story) {
+			if (GameManager.CurrentGameMode == GameManager.GameMode.Home) {
 				GameManager.PassedLastScene = false;
 			} else if (GameManager.CurrentGameMode == GameManager.GameMode.Arcade) {
 
