@@ -103,6 +103,10 @@ public class MediaPlayerCtrl : MonoBehaviour
 
     public void Stop()
     {
+        if (state == MEDIAPLAYER_STATE.PLAYING || state == MEDIAPLAYER_STATE.PAUSED)
+        {
+            Engine.Log("Clip stop " + m_strFileName);
+        }
         state = MEDIAPLAYER_STATE.STOPPED;
         position = 0f;
     }
