@@ -144,19 +144,23 @@ namespace UnityEngine
         {
             frame++;
             Time.time += Time.deltaTime;
-            List<MonoBehaviour> list = Behaviours();
-            foreach (MonoBehaviour b in list)
+            // Objects made during Start get their own Start in the same frame, before any Update.
+            for (List<MonoBehaviour> due = Behaviours(); due.Count > 0; due = Behaviours().FindAll(b => b.live && !b.started))
             {
-                if (b.live && !b.started)
+                foreach (MonoBehaviour b in due)
                 {
-                    b.started = true;
-                    IEnumerator routine = Send(b, "Start") as IEnumerator;
-                    if (routine != null)
+                    if (b.live && !b.started)
                     {
-                        StartCoroutine(b, routine);
+                        b.started = true;
+                        IEnumerator routine = Send(b, "Start") as IEnumerator;
+                        if (routine != null)
+                        {
+                            StartCoroutine(b, routine);
+                        }
                     }
                 }
             }
+            List<MonoBehaviour> list = Behaviours();
             foreach (MonoBehaviour b in list)
             {
                 if (b.live && b.started)
