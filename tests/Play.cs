@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -13,21 +15,29 @@ using Xunit;
 /// </summary>
 static class Play
 {
+    static Dictionary<FieldInfo, object> initial;
+
     public static Host New(Define.CurrentGameType game = Define.CurrentGameType.DRAGONS_LAIR, bool mobile = false, bool dev = false, int seed = 1, string prefs = null)
     {
-        foreach (Type type in typeof(GameManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition))
+        if (initial == null)
         {
-            foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            initial = typeof(GameManager).Assembly.GetTypes().Where(t => !t.IsGenericTypeDefinition)
+                .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                .Where(f => !f.IsLiteral && !f.IsInitOnly).ToDictionary(f => f, f => f.GetValue(null));
+        }
+        foreach (KeyValuePair<FieldInfo, object> field in initial)
+        {
+            // Collections are copied, so what a run adds to them is gone in the next.
+            object value = field.Value;
+            if (value is Array)
             {
-                if (!field.IsLiteral && !field.IsInitOnly)
-                {
-                    field.SetValue(null, field.FieldType.IsValueType ? Activator.CreateInstance(field.FieldType) : null);
-                }
+                value = ((Array)value).Clone();
             }
-            if (type.TypeInitializer != null)
+            else if (value is ICollection)
             {
-                type.TypeInitializer.Invoke(null, null);
+                value = Activator.CreateInstance(value.GetType(), value);
             }
+            field.Key.SetValue(null, value);
         }
         if (prefs == null)
         {
