@@ -82,3 +82,17 @@ static class Play
         return Host.Find(name).GetComponent<T>();
     }
 }
+
+static class FirstGame
+{
+    /// <summary>A run of the first game's scene that starts at the given scene, as from a checkpoint.</summary>
+    public static Host StartAt(string scene)
+    {
+        Host host = Play.New();
+        GameManager.ResetArcadeVals();
+        GameManager.CheckPtScene = scene;
+        GameManager.LastUsedScene = scene;
+        host.Run("scene Scene_2_1_DragonsLair_Game\nwait 0.04");
+        return host;
+    }
+}
