@@ -147,8 +147,8 @@ public static class Scenes
         start.Hide = new[] { title };
         controller.StartButton = start;
 
-        DelayScriptOnFirstGameLoad delayed = On<DelayScriptOnFirstGameLoad>("PressStartDelay", title);
-        delayed.obj = Label("PressStart", title, "Press Start").gameObject;
+        DelayScriptOnFirstGameLoad delayed = On<DelayScriptOnFirstGameLoad>("PressStartDelay");
+        delayed.obj = Label("PressStart", delayed.gameObject, "Press Start").gameObject;
         delayed.obj.SetActive(false);
 
         LoadGame play = On<LoadGame>("Play", mainMenu);
