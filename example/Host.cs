@@ -202,7 +202,7 @@ public class Host
             }
             else if (c is UISprite)
             {
-                text += string.Format(" sprite {0} {1}", ((UISprite)c).spriteName, ((UISprite)c).color);
+                text += string.Format(" sprite {0} {1}{2}", ((UISprite)c).spriteName, ((UISprite)c).color, ((UISprite)c).enabled ? string.Empty : " (off)");
             }
             else if (c is UITexture)
             {
