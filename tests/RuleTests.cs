@@ -50,6 +50,23 @@ public class FirstGameRuleTests
     }
 
     [Fact]
+    public void TheCabinetOverlayShowsItsDigitsAndFollowsTheMoveHighlights()
+    {
+        Host host = Play.New();
+        GameManager.ShowingArcadeCabient = true;
+        host.Run("scene Scene_2_1_DragonsLair_Game\nwait 0.5");
+        Assert.True(Host.Find("CabinetOverlay").activeSelf);
+        Assert.False(Host.Find("NormalOverlay").activeSelf);
+        Assert.Equal("Score_Cabinet_2", Play.Get<UISprite>("CabinetLivesDigit0").spriteName);
+        Assert.Equal(Define.DragonsLairCabientOverlayPos, GameManager.CurrentVideoClip.transform.localPosition);
+        Assert.False(GameManager.ActiveVideoController.UpFeedback.activeSelf);
+        host.Wait(Play.CurrentAction().startFrame - GameManager.ActiveVideoController.timePassed + 0.1f);
+        Define.ActionKeyType key = Play.CurrentAction().displayMoves[0];
+        Assert.Equal(Color.yellow, Play.Get<UISprite>("Cabinet_" + key).color);
+        Assert.Equal(key == Define.ActionKeyType.ATTACK, GameManager.ActiveVideoController.AttackFeedback.activeSelf);
+    }
+
+    [Fact]
     public void TheDeathKeysVideoPlaysElseTheActionsDeathClip()
     {
         Host host = FirstGame.StartAt("S05 - Cellar");
