@@ -107,8 +107,8 @@ public class GeneralPlayVideoClip : MonoBehaviour
 		
 		if(!Define.DoingFromStreamedAssetsFolder)
 		{
-			MP4_Path = "file://" + Define.androidDataPath + "/" + MP4_Path;
 			GUI_Debugger.PrintScreenNoExtraData("==== Found File: " + File.Exists(Define.androidDataPath + "/" + MP4_Path).ToString()+ " ====");
+			MP4_Path = "file://" + Define.androidDataPath + "/" + MP4_Path;
 		}
 		else
 		{
