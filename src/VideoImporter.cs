@@ -222,9 +222,8 @@ public class VideoImporter : MonoBehaviour
         if (scene == "GAME_COMPLETE")
         {
             HighScoreManager.PlayerCompletedGame = true;
-            HighScoreManager.GetScores();
 
-            if (Define.CurrentGame != Define.CurrentGameType.DRAGONS_LAIR_2 && HighScoreManager.DidPlayerSetNewHighScore(GameManager.currentScore))
+            if (Define.CurrentGame != Define.CurrentGameType.DRAGONS_LAIR_2 && MakesTheTable(GameManager.currentScore))
             {
                 HighScoreManager.TriggerSubmitNewHighScorePrompt();
             }
@@ -252,19 +251,24 @@ public class VideoImporter : MonoBehaviour
             GameManager.DoingGameOver = true;
             CreateClip(GameManager.GameOverVideoClip ?? clip, false, true);
 
-            if (Define.CurrentGame != Define.CurrentGameType.DRAGONS_LAIR_2)
+            if (Define.CurrentGame != Define.CurrentGameType.DRAGONS_LAIR_2 && MakesTheTable(GameManager.currentScore))
             {
-                HighScoreManager.GetScores();
-
-                if (HighScoreManager.DidPlayerSetNewHighScore(GameManager.currentScore))
-                {
-                    HighScoreManager.TriggerSubmitNewHighScorePrompt();
-                }
+                HighScoreManager.TriggerSubmitNewHighScorePrompt();
             }
             return;
         }
 
         CreateClip(clip, false, false).GetComponent<GeneralPlayVideoClip>().SetupNextScene(nextScene);
+    }
+
+    /// <summary>
+    /// The saved table is read first, so the check and a later entry work on the table as it
+    /// stands.
+    /// </summary>
+    static bool MakesTheTable(int score)
+    {
+        HighScoreManager.GetScores();
+        return HighScoreManager.DidPlayerSetNewHighScore(score);
     }
 
     public static void PlayPickupScene(string clip, string nextScene)

@@ -70,6 +70,7 @@ public class SecondGameTests
         Assert.False(GameManager.FlippedScenes["7"]);
         host.Run("wait 1.1\npress UpArrow\nwait 2");
         Assert.Equal(Scenes.Complete, Application.loadedLevelName);
+        Assert.False(PlayerPrefs.HasKey("DRAGONS_LAIR_2_HighScores"));
     }
 
     [Fact]
