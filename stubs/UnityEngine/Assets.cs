@@ -24,12 +24,6 @@ namespace UnityEngine
         readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public void SetFloat(string property, float value) { floats[property] = value; }
-
-        public float GetFloat(string property)
-        {
-            float value;
-            return floats.TryGetValue(property, out value) ? value : 0f;
-        }
     }
 
     public class Renderer : Component
@@ -73,8 +67,6 @@ namespace UnityEngine
             startedAt = Time.time;
             Engine.Log("Sound " + name);
         }
-
-        public void Stop() { startedAt = float.NaN; }
     }
 
     public static class Resources
@@ -200,12 +192,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) { Set(key, "int", value.ToString()); }
         public static void SetFloat(string key, float value) { Set(key, "float", value.ToString("R", System.Globalization.CultureInfo.InvariantCulture)); }
         public static void SetString(string key, string value) { Set(key, "string", value); }
-
-        public static void DeleteKey(string key)
-        {
-            values.Remove(key);
-            Save();
-        }
 
         public static void DeleteAll()
         {

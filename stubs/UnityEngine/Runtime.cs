@@ -76,7 +76,6 @@ namespace UnityEngine
         public static bool isDebugBuild;
 
         public static void Log(object message) { Engine.Log(Convert.ToString(message)); }
-        public static void LogWarning(object message) { Engine.Log("Warning: " + message); }
         public static void LogError(object message) { Engine.Log("Error: " + message); }
     }
 
