@@ -6,9 +6,9 @@ public class GameTests
 {
     /// <summary>
     /// Plays until the game scene is left or the name prompt opens, taking every window with its
-    /// first correct key (an alt path's key only where takeAltPaths).
+    /// first correct key; an alt path's window gets a wrong key, which only moves on.
     /// </summary>
-    static void PlayRight(Host host, bool takeAltPaths = false, float seconds = 120f)
+    static void PlayRight(Host host, float seconds = 120f)
     {
         VideoController pressedFor = null;
         int pressedIndex = -1;
@@ -20,8 +20,12 @@ public class GameTests
                 pressedFor = clip;
                 pressedIndex = clip.currentActionIndex;
                 VideoImporter.ActionData action = Play.CurrentAction();
-                bool alt = action.flags.Contains("AltScene") && !takeAltPaths;
-                host.Hold(Play.KeyOf(alt ? action.correctKeys[0] == Define.ActionKeyType.UP ? Define.ActionKeyType.DOWN : Define.ActionKeyType.UP : action.correctKeys[0]), Time.step);
+                Define.ActionKeyType key = action.correctKeys[0];
+                if (action.flags.Contains("AltScene"))
+                {
+                    key = key == Define.ActionKeyType.UP ? Define.ActionKeyType.DOWN : Define.ActionKeyType.UP;
+                }
+                host.Hold(Play.KeyOf(key), Time.step);
                 continue;
             }
             host.Wait(Time.step);
