@@ -94,14 +94,14 @@ public class VideoImporter : MonoBehaviour
             SceneData scene = new SceneData();
             scene.name = Text(node, "name", null);
             scene.clip = Text(node, "clip", null);
-            float.TryParse(Text(node, "clipDuration", "0"), System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out scene.clipDuration);
+            scene.clipDuration = Seconds(node, "clipDuration");
             scene.mainDeath = Text(node, "mainDeath", "NO_CLIP");
 
             foreach (XmlNode a in node.SelectNodes("Action"))
             {
                 ActionData action = new ActionData();
-                action.startFrame = float.Parse(Text(a, "startFrame", "0"), System.Globalization.CultureInfo.InvariantCulture);
-                action.endFrame = float.Parse(Text(a, "endFrame", "0"), System.Globalization.CultureInfo.InvariantCulture);
+                action.startFrame = Seconds(a, "startFrame");
+                action.endFrame = Seconds(a, "endFrame");
                 action.correctKeys = Keys(a, "correctKeys");
                 action.deathKeys = Keys(a, "deathKeys");
                 action.deathKeyVideos = List(a, "deathKeyVideos");
@@ -143,6 +143,11 @@ public class VideoImporter : MonoBehaviour
     {
         XmlNode child = node.SelectSingleNode(field);
         return child == null ? defaultValue : child.InnerText.Trim();
+    }
+
+    static float Seconds(XmlNode node, string field)
+    {
+        return float.Parse(Text(node, field, "0"), System.Globalization.CultureInfo.InvariantCulture);
     }
 
     static List<string> List(XmlNode node, string field)

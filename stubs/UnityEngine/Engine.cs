@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly List<KeyValuePair<string, Action>> scenes = new List<KeyValuePair<string, Action>>();
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
         static int suspended;
         static string pendingScene;
         static AsyncOperation pendingOperation;
@@ -102,7 +102,7 @@ namespace UnityEngine
         public static object Send(Component target, string name, params object[] args)
         {
             Type type = target.GetType();
-            string key = type.FullName + "." + name + "/" + args.Length;
+            (Type, string, int) key = (type, name, args.Length);
             MethodInfo method;
             if (!methods.TryGetValue(key, out method))
             {
@@ -145,7 +145,8 @@ namespace UnityEngine
             frame++;
             Time.time += Time.deltaTime;
             // Objects made during Start get their own Start in the same frame, before any Update.
-            for (List<MonoBehaviour> due = Behaviours(); due.Count > 0; due = Behaviours().FindAll(b => b.live && !b.started))
+            List<MonoBehaviour> due;
+            while ((due = Behaviours().FindAll(b => b.live && !b.started)).Count > 0)
             {
                 foreach (MonoBehaviour b in due)
                 {
