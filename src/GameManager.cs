@@ -390,6 +390,7 @@ public class GameManager : MonoBehaviour
 
             PlayerPrefs.SetString("CurrentScene", CurrentSceneName);
             PlayerPrefs.SetInt("CurrentLives", currentLives);
+            PlayerPrefs.SetInt("CurrentScore", currentScore);
             // Stored as 0 for Home and 1 for Arcade, the same as the enum values.
             PlayerPrefs.SetInt("CurrentMode", CurrentGameMode == GameMode.Home ? 0 : 1);
             PlayerPrefsX.SetStringArray("FlippedScenes_Scenes", FlippedScenes.Keys.ToArray());

@@ -349,7 +349,10 @@ public class GeneralPlayVideoClip : MonoBehaviour
 							string sceneNum = VideoImporter.GetSceneRoot(NextScene);
 							// In DRAGONS_LAIR_2, scene root "4" is never mirrored, even when
 							// FlippedScenes has an entry for it.
-							VideoImporter.CreateNextScene(NextScene,false, (sceneNum != "4" && GameManager.FlippedScenes.ContainsKey(sceneNum) ? GameManager.FlippedScenes[sceneNum] : false));
+							bool flipped = sceneNum != "4" && GameManager.FlippedScenes.ContainsKey(sceneNum) ? GameManager.FlippedScenes[sceneNum] : false;
+							// A flipped scene is loaded under its name with a leading "1", added only
+							// when it is not already there.
+							VideoImporter.CreateNextScene(flipped && !NextScene.StartsWith("1") ? "1" + NextScene : NextScene,false, flipped);
 						}else if(Define.CurrentGame == Define.CurrentGameType.SPACE_ACE) {
 							VideoImporter.CreateNextScene(NextScene,false, false);
 						}

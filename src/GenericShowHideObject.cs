@@ -27,7 +27,7 @@ public class GenericShowHideObject : MonoBehaviour
     {
         // For this game, a Play button with a saved scene other than "1" shows the continue shield
         // in place of its own Show list.
-        if (Define.CurrentGame == Define.CurrentGameType.SPACE_ACE && this.gameObject.name == "Play" && PlayerPrefs.GetString("SA_CurrentScene") != "1")
+        if (Define.CurrentGame == Define.CurrentGameType.SPACE_ACE && this.gameObject.name == "Play" && PlayerPrefs.GetString("SA_CurrentScene", "1") != "1")
         {
             MainMenuBackgroundController temp = GetComponentInParent<MainMenuBackgroundController>();
             temp.OpenContinueShield();

@@ -47,8 +47,6 @@ public class TriggerLevelLoadBasedOnBuild : MonoBehaviour {
 
 		// let us know we are loading a scene
 		TriggerLevelLoad.LoadingScene = true;
-
-		FadeToBlackManager.TriggerFade();
 		
 		// check if we have a delay
 		if(delay != 0.0f)

@@ -21,6 +21,16 @@ public class VideoQuestXMLMaker : MonoBehaviour
         VideoImporter.CreateNextScene(SceneToTest);
     }
 
+    public void Update()
+    {
+        // F10 toggles auto-play, as in the game scene.
+        if (Input.GetKeyDown(KeyCode.F10))
+        {
+            DoingAutoPlay = !DoingAutoPlay;
+            GUI_Debugger.PrintScreenNoExtraData("Debug On: " + DoingAutoPlay);
+        }
+    }
+
     public void OnDestroy()
     {
         DoingXMLTestScene = false;

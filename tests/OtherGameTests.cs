@@ -18,17 +18,23 @@ public class SecondGameTests
     {
         Host host = StartAt("2");
         string prefs = PlayerPrefs.FilePath;
+        GameManager.FlippedScenes["3"] = true;
         host.Run("wait 1.2\npress RightArrow\nwait 0.1");
         Assert.Contains("Clip start DragonsLair2/P1.mp4", host.Log());
         Assert.True(GameManager.InGamePickups.Single(p => p.Type == Define.PickupType.PICKUP_1).PickedUp);
         Assert.Equal("5", GameManager.InGamePickups.Single(p => p.Type == Define.PickupType.PICKUP_2).SceneToReplay);
-        host.Run("wait 2.5\nquit");
+        host.Run("wait 2");
+        Assert.Equal("13", GameManager.ActiveVideoController.name);
+        host.Take(KeyCode.RightArrow);
+        host.Run("wait 2\nquit");
+        string scene = GameManager.ActiveVideoController.name;
 
         host = Play.New(Define.CurrentGameType.DRAGONS_LAIR_2, prefs: prefs);
         host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.2\ncall Menu ShiftBackgroundLeft");
         Assert.True(Host.Find("ContinueShield").activeSelf);
         host.Run("call Menu SetContinuing\ncall Menu ConfirmMove\ncall Play StartLoadLevel\nwait 1.2");
-        Assert.Equal("2", GameManager.ActiveVideoController.name);
+        Assert.Equal(scene, GameManager.ActiveVideoController.name);
+        Assert.Equal(100, GameManager.currentScore);
         Assert.True(GameManager.InGamePickups.Single(p => p.Type == Define.PickupType.PICKUP_1).PickedUp);
         Assert.False(GameManager.InGamePickups.Single(p => p.Type == Define.PickupType.PICKUP_2).PickedUp);
     }
@@ -122,6 +128,12 @@ public class ThirdGameTests
         host.Wait(2.1f);
         Assert.Equal("7", GameManager.ActiveVideoController.name);
         Assert.True(VideoImporter.playingReverse);
+        host.Take(KeyCode.Space);
+        Assert.Equal(0, GameManager.ActiveVideoController.currentActionIndex);
+
+        host = StartAt("7", GameManager.Diffculty.ACE);
+        host.Take(KeyCode.Space);
+        Assert.Equal(1, GameManager.ActiveVideoController.currentActionIndex);
     }
 
     [Fact]
@@ -133,10 +145,13 @@ public class ThirdGameTests
         Assert.True(GameManager.currentScore > 0);
         Assert.NotEqual("3", GameManager.ActiveVideoController.name);
 
-        host = StartAt("4", GameManager.Diffculty.ACE);
-        host.Run("wait 1.2\npress UpArrow\nwait 2.2");
-        Assert.Equal(1, GameManager.currentLives);
-        Assert.Equal("4", GameManager.ActiveVideoController.name);
+        foreach (string scene in new[] { "4", "12" })
+        {
+            host = StartAt(scene, GameManager.Diffculty.ACE);
+            host.Run("wait 1.2\npress UpArrow\nwait 2.2");
+            Assert.Equal(1, GameManager.currentLives);
+            Assert.Equal(scene, GameManager.ActiveVideoController.name);
+        }
     }
 
     [Fact]
@@ -149,6 +164,10 @@ public class ThirdGameTests
         host.Run("wait 2\nquit");
         int score = GameManager.currentScore;
         string scene = GameManager.ActiveVideoController.name;
+
+        host = Play.New(Define.CurrentGameType.SPACE_ACE);
+        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.2\nclick Play\nwait 1");
+        Assert.False(Host.Find("ContinueShield").activeSelf);
 
         host = Play.New(Define.CurrentGameType.SPACE_ACE, prefs: prefs);
         host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.2\nclick Play\nwait 1");

@@ -37,8 +37,7 @@ public class TimingListTests
         Assert.Contains("Death video: D01 - Drawbridge Death", host.Log());
 
         host = TimingList();
-        VideoQuestXMLMaker.DoingAutoPlay = true;
-        host.Run("wait 2.1");
+        host.Run("press F10\nwait 2.1");
         Assert.Equal(1, GameManager.ActiveVideoController.currentActionIndex);
         host.Run("wait 2");
         Assert.DoesNotContain("Death video", host.Log());
