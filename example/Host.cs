@@ -12,6 +12,7 @@ public class Host
 {
     public readonly List<string> Lines = new List<string>();
     public Action<string> Echo;
+    bool paused;
 
     public Host(Define.CurrentGameType game, bool mobile = false, string prefsFile = null, bool dev = false, int seed = 0)
     {
@@ -47,13 +48,19 @@ public class Host
         Run(new StringReader(script));
     }
 
-    /// <summary>One script line: scene, wait, press, hold, click, call, type, drag, screen, quit.</summary>
+    /// <summary>One script line: scene, wait, press, hold, click, call, pause, type, drag, screen, quit.</summary>
     public void Do(string line)
     {
         string[] words = Split(line.Trim());
         if (words.Length == 0 || words[0].StartsWith("#"))
         {
             return;
+        }
+        if (paused)
+        {
+            // The app comes back before the next command.
+            paused = false;
+            SendToAll("OnApplicationPause", false);
         }
         switch (words[0])
         {
@@ -70,10 +77,14 @@ public class Host
                 Hold(Key(words[1]), Number(words[2]));
                 break;
             case "click":
-                Each(words[1], go => go.SendMessage("OnClick"));
+                Each(words[1], Click);
                 break;
             case "call":
                 Each(words[1], go => Call(go, words[2]));
+                break;
+            case "pause":
+                paused = true;
+                SendToAll("OnApplicationPause", true);
                 break;
             case "type":
                 Each(words[1], go => go.GetComponent<UILabel>().text = string.Join(" ", words.Skip(2)));
@@ -153,6 +164,25 @@ public class Host
             return;
         }
         act(go);
+    }
+
+    /// <summary>A tap: NGUI sends OnClick to a shown object only; a SceneButton there runs its delegates.</summary>
+    static void Click(GameObject go)
+    {
+        if (!go.activeInHierarchy)
+        {
+            Engine.Log("host: " + go.name + " is not shown");
+            return;
+        }
+        go.SendMessage("OnClick");
+    }
+
+    static void SendToAll(string message, bool value)
+    {
+        foreach (GameObject go in Engine.objects.Where(g => g.activeInHierarchy).ToList())
+        {
+            go.SendMessage(message, value);
+        }
     }
 
     /// <summary>What a button's EventDelegate does: a public method of a component on the object.</summary>

@@ -71,6 +71,13 @@ public static class Scenes
         return Obj(name, parent).AddComponent<T>();
     }
 
+    /// <summary>A button's taps: its EventDelegates, run in order after the object's own OnClick.</summary>
+    static void Tap(Component button, params EventDelegate[] calls)
+    {
+        SceneButton tap = button.gameObject.GetComponent<SceneButton>() ?? button.gameObject.AddComponent<SceneButton>();
+        tap.onClick.AddRange(calls);
+    }
+
     static AudioSource Sound(string name, GameObject parent, float seconds)
     {
         AudioSource source = On<AudioSource>(name, parent);
@@ -99,7 +106,9 @@ public static class Scenes
     {
         Common();
         Label("Congratulations", null, "Quest complete");
-        On<TriggerLevelLoad>("Back").levelName = Menu;
+        TriggerLevelLoad back = On<TriggerLevelLoad>("Back");
+        back.levelName = Menu;
+        Tap(back, new EventDelegate(back, "StartLoadLevel"));
     }
 
     static void BuildMenu()
@@ -146,39 +155,56 @@ public static class Scenes
         start.Show = new[] { mainMenu };
         start.Hide = new[] { title };
         controller.StartButton = start;
+        Tap(start, new EventDelegate(background, "GotoMainMenu"));
 
         DelayScriptOnFirstGameLoad delayed = On<DelayScriptOnFirstGameLoad>("PressStartDelay");
         delayed.obj = Label("PressStart", delayed.gameObject, "Press Start").gameObject;
         delayed.obj.SetActive(false);
 
-        LoadGame play = On<LoadGame>("Play", mainMenu);
-        play.type = LoadGame.LoadBtnType.PlayGame;
-        play.MenuScene = Menu;
-        play.GamePlayScene = Game;
-        play.TutoiralScene = Tutorial;
-        play.delay = 1f;
-        GenericShowHideObject playShowHide = play.gameObject.AddComponent<GenericShowHideObject>();
-        playShowHide.Show = new GameObject[0];
-        playShowHide.Hide = new[] { mainMenu };
-        ShowHideButton("HighScoresBtn", mainMenu, highScoreUI, mainMenu);
-        ShowHideButton("LeaderboardBtn", mainMenu, leaderboardUI, mainMenu);
-        ShowHideButton("AchievementsBtn", mainMenu, achievementsUI, mainMenu);
-        ShowHideButton("HighScoresBack", highScoreUI, mainMenu, highScoreUI);
-        On<CloseGame>("Quit", mainMenu);
-        On<ResetArcadeValuesBtn>("ResetArcade", mainMenu);
-        TriggerLevelLoad timing = On<TriggerLevelLoad>("TimingTest", mainMenu);
-        timing.levelName = TimingList;
-        timing.delay = 1f;
-        TriggerLevelLoadBasedOnBuild credits = On<TriggerLevelLoadBasedOnBuild>("Credits", mainMenu);
-        credits.levelName = new[] { Complete, string.Empty, string.Empty, Loader };
-        credits.delay = 1f;
+        // The load sits outside the main menu, which Play's fade switches off before the load's
+        // delay is over.
+        LoadGame loader = On<LoadGame>("PlayLoader");
+        loader.type = LoadGame.LoadBtnType.PlayGame;
+        loader.MenuScene = Menu;
+        loader.GamePlayScene = Game;
+        loader.TutoiralScene = Tutorial;
+        loader.delay = 1f;
+        GenericShowHideObject play = ShowHideButton("Play", mainMenu, null, mainMenu);
+        // While the continue shield is up (Space Ace's Play opens it with a saved game) it covers
+        // Play, and the shield's own buttons go on.
+        Tap(play, new EventDelegate(() => { if (!continueShield.activeSelf) loader.StartLoadLevel(); }));
+        EventDelegate goOn = Define.CurrentGame == Define.CurrentGameType.SPACE_ACE ? new EventDelegate(loader, "StartLoadLevel") : new EventDelegate(controller, "ConfirmMove");
+        Tap(ShowHideButton("Continue", continueShield, null, continueShield), new EventDelegate(controller, "SetContinuing"), goOn);
+        Tap(ShowHideButton("NewGame", continueShield, null, continueShield), new EventDelegate(controller, "ResetContinuing"), goOn);
+        Tap(Obj("ShiftLeft", mainMenu).transform, new EventDelegate(controller, "ShiftBackgroundLeft"));
+        Tap(Obj("ShiftRight", mainMenu).transform, new EventDelegate(controller, "ShiftBackgroundRight"));
 
         HighScoreManager highScores = On<HighScoreManager>("HighScores");
         highScores.TitleScreen = title;
         highScores.HighScoreUI = highScoreUI;
         highScores.GridPanel = Obj("Grid", highScoreUI).transform;
-        On<LeaderboardManager>("Leaderboard").GridPanel = Obj("Grid", leaderboardUI).transform;
-        On<AchievementsMananger>("Achievements").GridPanel = Obj("Grid", achievementsUI).transform;
+        LeaderboardManager leaderboard = On<LeaderboardManager>("Leaderboard");
+        leaderboard.GridPanel = Obj("Grid", leaderboardUI).transform;
+        AchievementsMananger achievements = On<AchievementsMananger>("Achievements");
+        achievements.GridPanel = Obj("Grid", achievementsUI).transform;
+        Tap(ShowHideButton("HighScoresBtn", mainMenu, highScoreUI, mainMenu), new EventDelegate(highScores, "TriggerRefreshHighScore"));
+        Tap(ShowHideButton("LeaderboardBtn", mainMenu, leaderboardUI, mainMenu), new EventDelegate(leaderboard, "TriggerRefreshLeaderBoard"));
+        Tap(ShowHideButton("AchievementsBtn", mainMenu, achievementsUI, mainMenu), new EventDelegate(achievements, "TriggerRefreshAchievements"));
+        ShowHideButton("HighScoresBack", highScoreUI, mainMenu, highScoreUI);
+        ShowHideButton("LeaderboardBack", leaderboardUI, mainMenu, leaderboardUI);
+        ShowHideButton("AchievementsBack", achievementsUI, mainMenu, achievementsUI);
+        CloseGame quit = On<CloseGame>("Quit", mainMenu);
+        Tap(quit, new EventDelegate(quit, "ExitGame"));
+        ResetArcadeValuesBtn reset = On<ResetArcadeValuesBtn>("ResetArcade", mainMenu);
+        Tap(reset, new EventDelegate(reset, "ResetTheArcadeValues"));
+        TriggerLevelLoad timing = On<TriggerLevelLoad>("TimingTest", mainMenu);
+        timing.levelName = TimingList;
+        timing.delay = 1f;
+        Tap(timing, new EventDelegate(timing, "StartLoadLevel"));
+        TriggerLevelLoadBasedOnBuild credits = On<TriggerLevelLoadBasedOnBuild>("Credits", mainMenu);
+        credits.levelName = new[] { Complete, string.Empty, string.Empty, Loader };
+        credits.delay = 1f;
+        Tap(credits, new EventDelegate(credits, "StartLoadLevel"));
 
         FadeInOutBaseOnObjectsShown dimmer = On<FadeInOutBaseOnObjectsShown>("Dimmer");
         dimmer.texture = dimmer.gameObject.AddComponent<UITexture>();
@@ -205,11 +231,12 @@ public static class Scenes
         On<FPSDisplay>("FPS", dev);
     }
 
-    static void ShowHideButton(string name, GameObject parent, GameObject show, GameObject hide)
+    static GenericShowHideObject ShowHideButton(string name, GameObject parent, GameObject show, GameObject hide)
     {
         GenericShowHideObject button = On<GenericShowHideObject>(name, parent);
-        button.Show = new[] { show };
+        button.Show = show == null ? new GameObject[0] : new[] { show };
         button.Hide = new[] { hide };
+        return button;
     }
 
     static void BuildGame()
@@ -243,6 +270,13 @@ public static class Scenes
         manager.PickupIcons_Editor = new[] { Sprite("PickupIcon1", manager.PickupObjects_Editor, "Pickup1_Base"), Sprite("PickupIcon2", manager.PickupObjects_Editor, "Pickup2_Base") };
         manager.PickupText_Editor = Label("PickupText", manager.ExitScreen_Editor, "Find every item before the final battle").gameObject;
         manager.PickupText_Editor.SetActive(false);
+        Tap(Obj("ExitToMenu", manager.ExitScreen_Editor).transform, new EventDelegate(manager, "ExitGame"));
+        Tap(Obj("Resume", manager.ExitScreen_Editor).transform, new EventDelegate(manager, "CloseExitScreen_Editor"));
+        GameObject moves = Obj("MoveButtons");
+        foreach (string move in new[] { "Up", "Down", "Left", "Right", "Attack" })
+        {
+            Tap(Obj(move + "Btn", moves).transform, new EventDelegate(manager, "On" + move));
+        }
 
         VideoImporter importer = On<VideoImporter>("VideoImporter");
         importer.clipParent = Obj("Clips").transform;

@@ -39,7 +39,7 @@ public class MenuTests
         host.Run("wait 1.5");
         Assert.Equal(MainMenuBackgroundManager.BackgroundState.TitleScreen, MainMenuBackgroundManager.currentState);
         Assert.Equal(new[] { -960f, 1210f, -30f, 960f }, new[] { X("LeftThorns"), X("RightThorns"), X("MainBg"), X("WallofThorns") });
-        host.Run("call Background GotoMainMenu\nwait 2.1");
+        host.Run("click Start\nwait 2.1");
         Assert.Equal(new[] { -1210f, 960f, 30f }, new[] { X("LeftThorns"), X("RightThorns"), X("MainBg") });
     }
 
@@ -47,14 +47,14 @@ public class MenuTests
     public void TheBackgroundsShiftThroughTheirThreePositionsAndStopAtEachEnd()
     {
         Host host = Menu();
-        host.Run("call Menu ShiftBackgroundRight\nwait 0.6");
+        host.Run("click Start\nwait 1.1\nclick ShiftRight\nwait 0.6");
         Assert.Equal(0f, X("Bg_Near"));
-        host.Run("call Menu ShiftBackgroundLeft\nwait 0.25");
+        host.Run("click ShiftLeft\nwait 0.25");
         Assert.InRange(X("Bg_Near"), -959f, -1f);
-        host.Run("wait 0.3\ncall Menu ShiftBackgroundLeft\nwait 0.6\ncall Menu ShiftBackgroundLeft\nwait 0.6");
+        host.Run("wait 0.3\nclick ShiftLeft\nwait 0.6\nclick ShiftLeft\nwait 0.6");
         Assert.Equal(-1920f, X("Bg_Near"));
         Assert.Equal(-640f, X("Bg_Far"));
-        host.Run("call Menu ShiftBackgroundRight\nwait 0.6");
+        host.Run("click ShiftRight\nwait 0.6");
         Assert.Equal(-960f, X("Bg_Near"));
     }
 
@@ -71,14 +71,14 @@ public class MenuTests
     public void PlayFadesToBlackAndTakesTheTutorialOnlyOnce()
     {
         Host host = Menu();
-        host.Run("call Play StartLoadLevel\nwait 0.5");
+        host.Run("click Start\nwait 1.1\nclick Play\nwait 0.5");
         Assert.True(Play.Get<UITexture>("FadeToBlack").alpha > 0.3f);
         host.Run("wait 0.6");
         Assert.Equal(Scenes.Tutorial, Application.loadedLevelName);
         Assert.True(LoadGame.GoingToGame);
         host.Run("call Back StartLoadLevel\nwait 0.1");
         Assert.Equal(Scenes.Game, Application.loadedLevelName);
-        host.Run("scene Scene_2_0_DragonsLair_MainMenu\ncall Play StartLoadLevel\nwait 1.1");
+        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 0.6\nclick Play\nwait 1.1");
         Assert.Equal(Scenes.Game, Application.loadedLevelName);
     }
 
@@ -88,7 +88,9 @@ public class MenuTests
         Host host = Menu(Define.CurrentGameType.DRAGONS_LAIR_2);
         GameManager.CurrentSceneName = "5";
         GameManager.FlippedScenes["3"] = true;
-        host.Run("call Play StartLoadLevel\nwait 1.1");
+        GameManager.SaveGame();
+        host.Run("click Start\nwait 1.1\nclick ShiftLeft\nclick NewGame\nwait 0.6\nclick Play\nwait 1.1");
+        Assert.False(Define.Continuing);
         Assert.Equal("1", PlayerPrefs.GetString("CurrentScene"));
         Assert.Equal("[]", PlayerPrefs.GetString("FlippedScenes_Scenes"));
         Assert.Equal("1", GameManager.ActiveVideoController.name);
@@ -98,17 +100,17 @@ public class MenuTests
     public void LevelLoadersWaitTheirDelayAndPickTheBuildsSlot()
     {
         Host host = Menu();
-        host.Run("call TimingTest StartLoadLevel\nwait 0.9");
+        host.Run("click Start\nwait 1.1\nclick TimingTest\nwait 0.9");
         Assert.Equal(Scenes.Menu, Application.loadedLevelName);
         host.Run("wait 0.2");
         Assert.Equal(Scenes.TimingList, Application.loadedLevelName);
 
         host = Menu();
-        host.Run("call Credits StartLoadLevel\nwait 1.1");
+        host.Run("click Start\nwait 1.1\nclick Credits\nwait 1.1");
         Assert.Equal(Scenes.Complete, Application.loadedLevelName);
 
         host = Menu(mobile: true);
-        host.Run("call Credits StartLoadLevel\nwait 1.1");
+        host.Run("click Start\nwait 1.1\nclick Credits\nwait 1.1");
         Assert.Contains("Loaded scene " + Scenes.Loader, host.Log());
         Assert.Equal(Scenes.Menu, Application.loadedLevelName);
     }
@@ -175,7 +177,7 @@ public class MenuTests
     {
         Host host = Menu();
         GameManager.CheckPtScene = "S04 - Armory";
-        host.Run("call ResetArcade ResetTheArcadeValues\ncall Quit ExitGame\nwait 1");
+        host.Run("click Start\nwait 1.1\nclick ResetArcade\nclick Quit\nwait 1");
         Assert.Null(GameManager.CheckPtScene);
         Assert.True(Application.hasQuit);
         Assert.Contains("Application.Quit", host.Log());

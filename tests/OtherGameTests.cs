@@ -30,9 +30,9 @@ public class SecondGameTests
         string scene = GameManager.ActiveVideoController.name;
 
         host = Play.New(Define.CurrentGameType.DRAGONS_LAIR_2, prefs: prefs);
-        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.2\ncall Menu ShiftBackgroundLeft");
+        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.2\nclick ShiftLeft");
         Assert.True(Host.Find("ContinueShield").activeSelf);
-        host.Run("call Menu SetContinuing\ncall Menu ConfirmMove\ncall Play StartLoadLevel\nwait 1.2");
+        host.Run("click Continue\nwait 0.6\nclick Play\nwait 1.2");
         Assert.Equal(scene, GameManager.ActiveVideoController.name);
         Assert.Equal(100, GameManager.currentScore);
         Assert.True(GameManager.InGamePickups.Single(p => p.Type == Define.PickupType.PICKUP_1).PickedUp);
@@ -155,24 +155,27 @@ public class ThirdGameTests
     }
 
     [Fact]
-    public void QuittingSavesAndContinueResumesSceneDifficultyLivesAndScore()
+    public void PausingAndQuittingSaveAndContinueResumesSceneDifficultyLivesAndScore()
     {
         Host host = StartAt("4", GameManager.Diffculty.CAPTAIN);
         string prefs = PlayerPrefs.FilePath;
-        host.Run("wait 1.2\npress UpArrow\nwait 2.2");
+        host.Run("wait 1.2\npress UpArrow\nwait 2.2\npause");
+        Assert.Equal(1, PlayerPrefs.GetInt("SA_CurrentLives"));
         host.Take(KeyCode.DownArrow);
         host.Run("wait 2\nquit");
         int score = GameManager.currentScore;
         string scene = GameManager.ActiveVideoController.name;
 
         host = Play.New(Define.CurrentGameType.SPACE_ACE);
-        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.2\nclick Play\nwait 1");
+        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.2\nclick Play\nwait 0.9");
         Assert.False(Host.Find("ContinueShield").activeSelf);
+        host.Run("wait 0.2");
+        Assert.Equal("1", GameManager.ActiveVideoController.name);
 
         host = Play.New(Define.CurrentGameType.SPACE_ACE, prefs: prefs);
         host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.2\nclick Play\nwait 1");
         Assert.True(Host.Find("ContinueShield").activeSelf);
-        host.Run("call Menu SetContinuing\ncall Play StartLoadLevel\nwait 1.2");
+        host.Run("click Continue\nwait 1.2");
         Assert.Equal(scene, GameManager.ActiveVideoController.name);
         Assert.Equal(GameManager.Diffculty.CAPTAIN, GameManager.CurrentDiffculty);
         Assert.Equal(1, GameManager.currentLives);

@@ -31,11 +31,11 @@ public class FirstGameRuleTests
         host.Run("wait 0.5\npress Escape\nwait 3");
         Assert.True(Host.Find("ExitScreen").activeSelf);
         Assert.Equal(0.54f, GameManager.ActiveVideoController.timePassed, 2);
-        host.Run("press Escape\nwait 0.2");
+        host.Run("click Resume\nwait 0.2");
         Assert.False(Host.Find("ExitScreen").activeSelf);
         Assert.Contains("Clip pause DragonsLair/S01.mp4", host.Log());
         Assert.Contains("Clip resume DragonsLair/S01.mp4", host.Log());
-        host.Run("press Escape\ncall GameManager ExitGame\nwait 0.04");
+        host.Run("press Escape\nclick ExitToMenu\nwait 0.04");
         Assert.Equal(Scenes.Menu, Application.loadedLevelName);
     }
 
@@ -43,7 +43,7 @@ public class FirstGameRuleTests
     public void JoystickDragsAndOnScreenButtonsActLikeKeys()
     {
         Host host = FirstGame.StartAt("S01 - Drawbridge");
-        host.Run("wait 1.2\ndrag Joystick 0 10\nwait 1.5\ncall GameManager OnAttack\nwait 1.3");
+        host.Run("wait 1.2\ndrag Joystick 0 10\nwait 1.5\nclick AttackBtn\nwait 1.3");
         Assert.Equal(300, GameManager.currentScore);
         Assert.Equal("G01 - Game Over", GameManager.GameOverVideoClip);
         Assert.Equal(Vector3.zero, Host.Find("Knob").transform.localPosition);
@@ -64,6 +64,24 @@ public class FirstGameRuleTests
         Define.ActionKeyType key = Play.CurrentAction().displayMoves[0];
         Assert.Equal(Color.yellow, Play.Get<UISprite>("Cabinet_" + key).color);
         Assert.Equal(key == Define.ActionKeyType.ATTACK, GameManager.ActiveVideoController.AttackFeedback.activeSelf);
+    }
+
+    [Fact]
+    public void TheOptionsLightOnlyTheFirstMoveAndReplayAFailedSceneAtHome()
+    {
+        Host host = FirstGame.StartAt("S05 - Cellar");
+        SystemOptionSettings.OnlyDisplayFirstActionInput = true;
+        host.Take(KeyCode.DownArrow);
+        host.Wait(Play.CurrentAction().startFrame - GameManager.ActiveVideoController.timePassed + 0.1f);
+        Assert.Equal(Color.yellow, Play.Get<UISprite>("RightFeedback").color);
+        Assert.Equal(Define.InactiveColor, Play.Get<UISprite>("LeftFeedback").color);
+
+        host = FirstGame.StartAt("S01 - Drawbridge");
+        GameManager.CurrentGameMode = GameManager.GameMode.Home;
+        GameManager.ReplaySceneWhenFailed = true;
+        host.Wait(4.1f);
+        Assert.Equal("S01 - Drawbridge", GameManager.ActiveVideoController.name);
+        Assert.Equal(0, GameManager.CurrentRound);
     }
 
     [Fact]

@@ -37,7 +37,7 @@ public class ScoreTests
         Assert.Equal(Scenes.Complete, Application.loadedLevelName);
         Assert.Equal(new[] { 1500, 0 }, PlayerPrefsX.GetIntArray("DRAGONS_LAIR_HighScores").Take(2));
         Assert.Equal("Dirk", PlayerPrefsX.GetStringArray("DRAGONS_LAIR_HighScoreNames")[0]);
-        host.Run("call Back StartLoadLevel\nwait 0.5");
+        host.Run("click Back\nwait 0.5");
         Assert.False(Host.Find("TitleScreen").activeSelf);
         Assert.True(Host.Find("HighScoreUI").activeSelf);
         LeaderboardItem first = Play.Get<HighScoreManager>("HighScores").GridPanel.GetChild(0).GetComponent<LeaderboardItem>();
@@ -74,12 +74,16 @@ public class ScoreTests
     public void TheLeaderboardShowsFifteenSampleRows()
     {
         Host host = Play.New();
-        host.Run("scene Scene_2_0_DragonsLair_MainMenu\ncall Leaderboard TriggerRefreshLeaderBoard\nwait 0.5");
+        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.1\nclick LeaderboardBtn\nwait 1.1");
+        Assert.True(Host.Find("LeaderboardUI").activeSelf);
         Transform grid = Play.Get<LeaderboardManager>("Leaderboard").GridPanel;
         Assert.Equal(15, grid.childCount);
         LeaderboardItem last = grid.GetChild(14).GetComponent<LeaderboardItem>();
         Assert.Equal("285,000", last.Score.text);
         Assert.StartsWith("Test_Name_", last.GamerTag.text);
+        host.Run("click LeaderboardBack\nwait 1.1");
+        Assert.False(Host.Find("LeaderboardUI").activeSelf);
+        Assert.True(Host.Find("MainMenu").activeSelf);
     }
 
     [Fact]
@@ -87,7 +91,7 @@ public class ScoreTests
     {
         Host host = Play.New(Define.CurrentGameType.SPACE_ACE);
         AchievementsMananger.CompletedAchievement(1);
-        host.Run("scene Scene_2_0_DragonsLair_MainMenu\ncall Achievements TriggerRefreshAchievements\nwait 0.5");
+        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.1\nclick AchievementsBtn\nwait 1.1");
         Transform grid = Play.Get<AchievementsMananger>("Achievements").GridPanel;
         Assert.Equal(13, grid.childCount);
         AchievementItem second = grid.GetChild(1).GetComponent<AchievementItem>();
@@ -95,6 +99,8 @@ public class ScoreTests
         Assert.Equal("ACH01_REGAINYOURMANHOOD_0", grid.GetChild(0).GetComponent<AchievementItem>().sprite.spriteName);
         Assert.Equal("Justdex", second.Title.GetComponent<UILabel>().text);
         Assert.Equal("Earn the Justdex achievement.", second.Description.GetComponent<UILabel>().text);
+        host.Run("click AchievementsBack\nwait 1.1");
+        Assert.False(Host.Find("AchievementsUI").activeSelf);
         Define.CurrentGame = Define.CurrentGameType.DRAGONS_LAIR;
         Assert.Equal("0", AchievementsMananger.HasCompletedAchievement(1));
     }

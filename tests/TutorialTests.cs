@@ -9,7 +9,7 @@ public class TutorialTests
     public void TheFirstPlayGoesThroughTheTutorialIntoTheGame()
     {
         Host host = Play.New();
-        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.2\ncall Play StartLoadLevel\nwait 1.1");
+        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.2\nclick Play\nwait 1.1");
         Assert.Equal(Scenes.Tutorial, Application.loadedLevelName);
         host.Run("wait 1.5");
         Assert.Equal("Welcome, adventurer. Watch for the glowing move.", Play.Get<UILabel>("Subtitle").text);

@@ -244,8 +244,14 @@ namespace UnityEngine
         internal bool started;
         internal bool live;
 
+        /// <summary>Refused, with Unity's error, on an inactive object.</summary>
         public Coroutine StartCoroutine(IEnumerator routine)
         {
+            if (!gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the game object '" + name + "' is inactive!");
+                return null;
+            }
             return Engine.StartCoroutine(this, routine);
         }
     }
