@@ -74,8 +74,7 @@ public static class Scenes
     /// <summary>A button's taps: its EventDelegates, run in order after the object's own OnClick.</summary>
     static void Tap(Component button, params EventDelegate[] calls)
     {
-        SceneButton tap = button.gameObject.GetComponent<SceneButton>() ?? button.gameObject.AddComponent<SceneButton>();
-        tap.onClick.AddRange(calls);
+        button.gameObject.AddComponent<SceneButton>().onClick.AddRange(calls);
     }
 
     static AudioSource Sound(string name, GameObject parent, float seconds)
