@@ -362,6 +362,8 @@ public class GameManager : MonoBehaviour
         }
 
         ResetGameProgress();               
+        // A new Play after leaving starts a fresh run, not the Home mode checkpoint.
+        CheckPtScene = null;
         Application.LoadLevel(ExitToLevel);
     }
 

@@ -75,6 +75,8 @@ public class LoadGame : MonoBehaviour
 
                         GameManager.FlippedScenes.Clear();
                         GameManager.CurrentSceneName = "1";
+                        GameManager.currentScore = 0;
+                        GameManager.currentLives = GameManager.startingLives;
                         GameManager.SaveGame();
                     }
                 }

@@ -446,6 +446,7 @@ public class TutorialManager : MonoBehaviour
     {
         subtitle_Index = 0;
         subtitleLabel.alpha = 0;
+        _alpha_t = 0;
         TimePased = 0;
         keyframeActive = false;
         keyframePassed = false;

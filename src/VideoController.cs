@@ -112,8 +112,8 @@ public class VideoController : MonoBehaviour {
 				OnAttack();
 
 			}
-			// Escape and joystick button 7 count as an attack press here.
-			if (Input.GetKey(KeyCode.Escape) || Input.GetKeyDown (KeyCode.JoystickButton7)) {
+			// Joystick button 7 counts as an attack press here. Escape is left to the exit screen.
+			if (Input.GetKeyDown (KeyCode.JoystickButton7)) {
 				OnAttack();
 			}
 
@@ -124,6 +124,7 @@ public class VideoController : MonoBehaviour {
 			}
 		} else { // update feedback
 
+			currentActionActive = false;
 			UpdateFeedback();
 			float durationOfSceneLeft = clipData.clipDuration;
 			// The 0.05 second margin moves on a frame early, so the clip never sits on its last
@@ -385,10 +386,11 @@ public class VideoController : MonoBehaviour {
 					StartCoroutine(WaitingToBeDestroyed());
 				} else if(Define.CurrentGame == Define.CurrentGameType.SPACE_ACE && clipData.actions[currentActionIndex].deathClip == "NO_CLIP") {
 					Debug.Log("Playing Space ace and no death clip");
-					UpdateScore(optionalClip, _action);
+					// As with the right key, the last action is scored once by TriggerNextClip.
 					if (currentActionIndex + 1 >= clipData.actions.Count) {
 						GoToNextClip();
 					} else {
+						UpdateScore(optionalClip, _action);
 						SetupNextActionFrame();
 					}
 				} else {
@@ -937,14 +939,15 @@ public class VideoController : MonoBehaviour {
 					SetupNextActionFrame();
 				} else {
 					
+					// As in the game, the pressed key's video falls back to deathClip, then to
+					// the clip's mainDeath.
+					string deathScene = clipData.actions[currentActionIndex].deathClip != "NO_CLIP" ? clipData.actions[currentActionIndex].deathClip : clipData.mainDeath;
 					if(clipData.actions[currentActionIndex].deathKeys.Contains(_action)) {
-						// Test mode has no fallback to deathClip or mainDeath, so the video for
-						// the pressed key is passed on even when it is "NO_CLIP".
-						GameObject.Find("UI Root").GetComponent<VideoQuestXMLMaker>().PlayDeathVideo(clipData.actions[currentActionIndex].deathKeyVideos[(int)_action]);
+						GameObject.Find("UI Root").GetComponent<VideoQuestXMLMaker>().PlayDeathVideo(clipData.actions[currentActionIndex].deathKeyVideos[(int)_action] != "NO_CLIP" ? clipData.actions[currentActionIndex].deathKeyVideos[(int)_action] : deathScene);
 						StartCoroutine(WaitingToBeDestroyed());
 						return;
 					} else {
-						GameObject.Find("UI Root").GetComponent<VideoQuestXMLMaker>().PlayDeathVideo(clipData.actions[currentActionIndex].deathClip);
+						GameObject.Find("UI Root").GetComponent<VideoQuestXMLMaker>().PlayDeathVideo(deathScene);
 						StartCoroutine(WaitingToBeDestroyed());
 						return;
 					}

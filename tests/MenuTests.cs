@@ -88,11 +88,15 @@ public class MenuTests
         Host host = Menu(Define.CurrentGameType.DRAGONS_LAIR_2);
         GameManager.CurrentSceneName = "5";
         GameManager.FlippedScenes["3"] = true;
+        GameManager.currentScore = 400;
+        GameManager.currentLives = 1;
         GameManager.SaveGame();
         host.Run("click Start\nwait 1.1\nclick ShiftLeft\nclick NewGame\nwait 0.6\nclick Play\nwait 1.1");
         Assert.False(Define.Continuing);
         Assert.Equal("1", PlayerPrefs.GetString("CurrentScene"));
         Assert.Equal("[]", PlayerPrefs.GetString("FlippedScenes_Scenes"));
+        Assert.Equal(0, PlayerPrefs.GetInt("CurrentScore"));
+        Assert.Equal(2, PlayerPrefs.GetInt("CurrentLives"));
         Assert.Equal("1", GameManager.ActiveVideoController.name);
     }
 

@@ -142,7 +142,7 @@ public class ThirdGameTests
         Host host = StartAt("3", GameManager.Diffculty.ACE);
         host.Run("wait 1.2\npress UpArrow\nwait 2");
         Assert.Equal(2, GameManager.currentLives);
-        Assert.True(GameManager.currentScore > 0);
+        Assert.Equal(100, GameManager.currentScore);
         Assert.NotEqual("3", GameManager.ActiveVideoController.name);
 
         foreach (string scene in new[] { "4", "12" })

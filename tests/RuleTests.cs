@@ -35,8 +35,12 @@ public class FirstGameRuleTests
         Assert.False(Host.Find("ExitScreen").activeSelf);
         Assert.Contains("Clip pause DragonsLair/S01.mp4", host.Log());
         Assert.Contains("Clip resume DragonsLair/S01.mp4", host.Log());
+        host.Run("wait 0.6\npress Escape\nwait 0.1\npress Escape\nwait 0.1");
+        Assert.Equal(2, GameManager.currentLives);
         host.Run("press Escape\nclick ExitToMenu\nwait 0.04");
         Assert.Equal(Scenes.Menu, Application.loadedLevelName);
+        host.Run("scene Scene_2_1_DragonsLair_Game\nwait 0.04");
+        Assert.Contains("Current round: 0", host.Log());
     }
 
     [Fact]
@@ -153,7 +157,9 @@ public class FirstGameRuleTests
     public void ARespawnSceneCannotBePausedAndPlaysToItsEnd()
     {
         Host host = FirstGame.StartAt("S07 - Throne Room");
-        host.Run("wait 1.2\npress Space\nwait 1.5\npress Escape\nwait 0.1");
+        host.Run("wait 1.2\npress Space\nwait 1.5");
+        Assert.Equal(Define.InactiveColor, Play.Get<UISprite>("AttackFeedback").color);
+        host.Run("press Escape\nwait 0.1");
         Assert.False(Host.Find("ExitScreen").activeSelf);
         host.Wait(2f);
         Assert.NotEqual("S07 - Throne Room", GameManager.ActiveVideoController.name);

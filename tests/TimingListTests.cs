@@ -25,6 +25,10 @@ public class TimingListTests
         Assert.Contains("Death video: D02 - Fall Death", host.Log());
         Assert.Contains("Clip start DragonsLair/D02.mp4", host.Log());
 
+        host = TimingList();
+        host.Run("wait 1.2\npress LeftArrow\nwait 0.1");
+        Assert.Contains("Death video: D01 - Drawbridge Death", host.Log());
+
         host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 0.04");
         Assert.False(VideoQuestXMLMaker.DoingXMLTestScene);
     }

@@ -32,6 +32,7 @@ public class TutorialTests
         Host host = Play.New();
         host.Run("scene Scene_2_3_DragonsLair_Tutorial\nwait 3.3\npress DownArrow\nwait 0.1");
         Assert.Contains("Clip start DragonsLair/TutorialFail1.mp4", host.Log());
+        Assert.Equal(0f, Play.Get<UILabel>("Subtitle").alpha);
         host.Run("wait 2.1");
         Assert.Contains("Loaded scene " + Scenes.Loader, host.Log());
         Assert.Equal(Scenes.Tutorial, Application.loadedLevelName);
