@@ -166,7 +166,11 @@ public class Host
         act(go);
     }
 
-    /// <summary>A tap: NGUI sends OnClick to a shown object only; a SceneButton there runs its delegates.</summary>
+    /// <summary>The panels whose collider covers the screen while they are shown.</summary>
+    static readonly string[] Modal = { "ContinueShield", "ExitScreen" };
+
+    /// <summary>A tap: NGUI sends OnClick to a shown object only, and a shown modal panel takes a
+    /// tap outside it; a SceneButton there runs its delegates.</summary>
     static void Click(GameObject go)
     {
         if (!go.activeInHierarchy)
@@ -174,7 +178,25 @@ public class Host
             Engine.Log("host: " + go.name + " is not shown");
             return;
         }
+        GameObject cover = Modal.Select(Find).FirstOrDefault(m => m != null && m.activeInHierarchy && !Within(go.transform, m.transform));
+        if (cover != null)
+        {
+            Engine.Log("host: " + go.name + " is under " + cover.name);
+            return;
+        }
         go.SendMessage("OnClick");
+    }
+
+    static bool Within(Transform child, Transform panel)
+    {
+        for (Transform t = child; t != null; t = t.parent)
+        {
+            if (t == panel)
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     static void SendToAll(string message, bool value)

@@ -224,7 +224,7 @@ public static class Scenes
 
         HideObjIfNotCorrectPlatform platform = On<HideObjIfNotCorrectPlatform>("PlatformHints");
         platform.MobileObjs = new[] { Label("TouchHint", platform.gameObject, "Tap to play").gameObject };
-        platform.OtherObjs = new[] { Label("KeyHint", platform.gameObject, "Press Enter").gameObject };
+        platform.OtherObjs = new[] { Label("KeyHint", platform.gameObject, "Click Start").gameObject };
         GameObject dev = Obj("DevTools");
         dev.AddComponent<HideIfNotDevBuild>();
         On<FPSDisplay>("FPS", dev);
@@ -391,6 +391,7 @@ public static class Scenes
         prompt.texturePath = "Textures/Blank";
         Label("Title", prompt.gameObject, "New high score! Enter your name");
         prompt.userName = Label("UserName", prompt.gameObject);
+        Tap(Label("Submit", prompt.gameObject, "OK"), new EventDelegate(prompt, "SubmitUserName"));
         return prompt.gameObject;
     }
 }

@@ -32,7 +32,8 @@ public class SecondGameTests
         host = Play.New(Define.CurrentGameType.DRAGONS_LAIR_2, prefs: prefs);
         host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5\nclick Start\nwait 1.2\nclick ShiftLeft");
         Assert.True(Host.Find("ContinueShield").activeSelf);
-        host.Run("click Continue\nwait 0.6\nclick Play\nwait 1.2");
+        host.Run("click Play\nclick Continue\nclick Play\nwait 0.6\nclick Play\nwait 1.2");
+        Assert.Equal(2, host.Lines.Count(l => l.Contains("host: Play is under ContinueShield")));
         Assert.Equal(scene, GameManager.ActiveVideoController.name);
         Assert.Equal(100, GameManager.currentScore);
         Assert.True(GameManager.InGamePickups.Single(p => p.Type == Define.PickupType.PICKUP_1).PickedUp);

@@ -35,7 +35,8 @@ public class FirstGameRuleTests
         Assert.False(Host.Find("ExitScreen").activeSelf);
         Assert.Contains("Clip pause DragonsLair/S01.mp4", host.Log());
         Assert.Contains("Clip resume DragonsLair/S01.mp4", host.Log());
-        host.Run("wait 0.6\npress Escape\nwait 0.1\npress Escape\nwait 0.1");
+        host.Run("wait 0.6\npress Escape\nclick DownBtn\nwait 0.1\npress Escape\nwait 0.1");
+        Assert.Contains("host: DownBtn is under ExitScreen", host.Log());
         Assert.Equal(2, GameManager.currentLives);
         host.Run("press Escape\nclick ExitToMenu\nwait 0.04");
         Assert.Equal(Scenes.Menu, Application.loadedLevelName);

@@ -33,7 +33,7 @@ public class ScoreTests
         Host host = FirstGame.StartAt("S30 - Dragon's Lair");
         host.Run("wait 1.2\npress Space\nwait 1.5\npress UpArrow\nwait 2.5");
         Assert.NotNull(HighScoreManager.CurrentHighScorePrompt);
-        host.Run("type UserName Dirk\ncall HighScorePrompt SubmitUserName\nwait 1.1");
+        host.Run("type UserName Dirk\nclick Submit\nwait 1.1");
         Assert.Equal(Scenes.Complete, Application.loadedLevelName);
         Assert.Equal(new[] { 1500, 0 }, PlayerPrefsX.GetIntArray("DRAGONS_LAIR_HighScores").Take(2));
         Assert.Equal("Dirk", PlayerPrefsX.GetStringArray("DRAGONS_LAIR_HighScoreNames")[0]);
@@ -51,9 +51,9 @@ public class ScoreTests
         Host host = FirstGame.StartAt("S01 - Drawbridge");
         GameManager.currentScore = 10;
         HighScoreManager.TriggerSubmitNewHighScorePrompt();
-        host.Run("wait 0.5\ntype UserName Early\ncall HighScorePrompt SubmitUserName");
+        host.Run("wait 0.5\ntype UserName Early\nclick Submit");
         Assert.Equal(0, HighScoreManager.HighScores[0]);
-        host.Run("wait 0.6\ncall HighScorePrompt SubmitUserName\nwait 0.04");
+        host.Run("wait 0.6\nclick Submit\nwait 0.04");
         Assert.Equal(10, HighScoreManager.HighScores[0]);
     }
 
