@@ -156,7 +156,7 @@ public static class Scenes
         controller.StartButton = start;
         Tap(start, new EventDelegate(background, "GotoMainMenu"));
 
-        DelayScriptOnFirstGameLoad delayed = On<DelayScriptOnFirstGameLoad>("PressStartDelay");
+        DelayScriptOnFirstGameLoad delayed = On<DelayScriptOnFirstGameLoad>("PressStartDelay", title);
         delayed.obj = Label("PressStart", delayed.gameObject, "Press Start").gameObject;
         delayed.obj.SetActive(false);
 
@@ -222,7 +222,7 @@ public static class Scenes
         logo.texture = logo.gameObject.AddComponent<UITexture>();
         logo.path = "Textures/Blank";
 
-        HideObjIfNotCorrectPlatform platform = On<HideObjIfNotCorrectPlatform>("PlatformHints");
+        HideObjIfNotCorrectPlatform platform = On<HideObjIfNotCorrectPlatform>("PlatformHints", title);
         platform.MobileObjs = new[] { Label("TouchHint", platform.gameObject, "Tap to play").gameObject };
         platform.OtherObjs = new[] { Label("KeyHint", platform.gameObject, "Click Start").gameObject };
         GameObject dev = Obj("DevTools");

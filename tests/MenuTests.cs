@@ -172,8 +172,9 @@ public class MenuTests
         Assert.False(Host.Find("KeyHint").activeSelf);
         Assert.True(Host.Find("TouchHint").activeSelf);
         Assert.False(Host.Find("DevTools").activeSelf);
-        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 0.04");
-        Assert.True(Host.Find("PressStart").activeSelf);
+        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5");
+        Assert.False(Host.Find("PressStart").activeInHierarchy);
+        Assert.False(Host.Find("TouchHint").activeInHierarchy);
     }
 
     [Fact]
