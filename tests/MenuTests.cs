@@ -62,9 +62,11 @@ public class MenuTests
     public void AReloadOfTheMenuSkipsTheTitle()
     {
         Host host = Menu();
-        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 1.2");
+        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5");
         Assert.False(Host.Find("TitleScreen").activeSelf);
         Assert.True(Host.Find("MainMenu").activeSelf);
+        Assert.False(Host.Find("PressStart").activeInHierarchy);
+        Assert.False(Host.Find("KeyHint").activeInHierarchy);
     }
 
     [Fact]
@@ -172,9 +174,6 @@ public class MenuTests
         Assert.False(Host.Find("KeyHint").activeSelf);
         Assert.True(Host.Find("TouchHint").activeSelf);
         Assert.False(Host.Find("DevTools").activeSelf);
-        host.Run("scene Scene_2_0_DragonsLair_MainMenu\nwait 2.5");
-        Assert.False(Host.Find("PressStart").activeInHierarchy);
-        Assert.False(Host.Find("TouchHint").activeInHierarchy);
     }
 
     [Fact]
