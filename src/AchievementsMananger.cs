@@ -108,6 +108,8 @@ public class AchievementsMananger : MonoBehaviour {
 	/// </summary>
 	public void TriggerRefreshAchievements()
 	{
+		// A refresh still adding items stops, so it adds none after this one's clear.
+		StopAllCoroutines();
 		StartCoroutine(RefreshLeaderBoard());
 	}
 

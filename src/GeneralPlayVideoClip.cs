@@ -160,8 +160,9 @@ public class GeneralPlayVideoClip : MonoBehaviour
 		// clip ending.
 		if(StartedPlaying && !ForcePaused)
 		{
-			// With pauseOnComplete set, the clip is only marked finished and the finish callbacks
-			// never run; PauseVideo clears the flag when TriggerOnFinishwhenPaused is set.
+			// With pauseOnComplete set, the clip is paused and marked finished once it ends, and the
+			// finish callbacks are not run from here; PauseVideo clears the flag when
+			// TriggerOnFinishwhenPaused is set.
 			if(pauseOnComplete)
 			{
 				PauseWhenCompeleted();
@@ -245,7 +246,11 @@ public class GeneralPlayVideoClip : MonoBehaviour
 	
 	public void PauseWhenCompeleted()
 	{
-		HasFinishedPlaying = true;
+		if(MobileVideo.GetCurrentState() == MediaPlayerCtrl.MEDIAPLAYER_STATE.END)
+		{
+			HasFinishedPlaying = true;
+			PauseVideo();
+		}
 	}
 	
 	public void PauseVideo()

@@ -34,7 +34,7 @@ public class GenericShowHideObject : MonoBehaviour
             Show = new GameObject[1] { temp.ContinueShield };
         }
 
-        instance.StartCoroutine(instance.FadeOut(Show, Hide));
+        instance.StartCoroutine(FadeOut(Show, Hide));
     }
 
     public IEnumerator FadeOut(GameObject[] tempShow, GameObject[] tempHide)
@@ -76,7 +76,7 @@ public class GenericShowHideObject : MonoBehaviour
             }
         }
 
-        instance.StartCoroutine(instance.FadeIn(tempShow));
+        instance.StartCoroutine(FadeIn(tempShow));
 
         yield break;
     }

@@ -98,8 +98,8 @@ public class TutorialManager : MonoBehaviour
 
             // An unparsable time leaves 0, so that entry's window starts or ends at the very
             // beginning of the clip.
-            float.TryParse(node.SelectSingleNode("startTime").InnerText, out temp.startTime);
-            float.TryParse(node.SelectSingleNode("endTime").InnerText, out temp.endTime);
+            float.TryParse(node.SelectSingleNode("startTime").InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out temp.startTime);
+            float.TryParse(node.SelectSingleNode("endTime").InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out temp.endTime);
 
             temp.action = (Define.ActionKeyType)System.Enum.Parse(typeof(Define.ActionKeyType), node.SelectSingleNode("action").InnerText);
 
@@ -421,9 +421,10 @@ public class TutorialManager : MonoBehaviour
         CreateClip(current_subtitles[subtitle_Index].DeathClip, true);
         
         failedAction = false;
-        doingDeathClip = true;
 
         ResetClip();
+
+        doingDeathClip = true;
 
         // Parks the index on the last entry, which stops further window checks from running
         // against the restarted timer.

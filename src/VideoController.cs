@@ -803,7 +803,7 @@ public class VideoController : MonoBehaviour {
 				}
 
 				// only ace gets to do the jump scene
-				if (GameManager.CurrentDiffculty != GameManager.Diffculty.ACE) {
+				if (GameManager.CurrentDiffculty == GameManager.Diffculty.ACE) {
 					if (nextSceneName == "22" || nextSceneName == "23") {
 						nextSceneName = nextSceneName + "_JUMP";
 					}

@@ -119,6 +119,18 @@ public class ThirdGameTests
     }
 
     [Fact]
+    public void OnlyAceGoesOnToTheJumpScenes()
+    {
+        foreach (GameManager.Diffculty difficulty in new[] { GameManager.Diffculty.CADET, GameManager.Diffculty.ACE })
+        {
+            Host host = StartAt("20", difficulty);
+            host.Run("wait 1.2\npress UpArrow");
+            host.Wait(3f - Time.time + 0.1f);
+            Assert.Equal(difficulty == GameManager.Diffculty.ACE, GameManager.ActiveVideoController.name.EndsWith("_JUMP"));
+        }
+    }
+
+    [Fact]
     public void AnAltKeyTakesTheAltSceneAndAMissedWindowItsMissSceneInReverse()
     {
         Host host = StartAt("12", GameManager.Diffculty.ACE);

@@ -13,6 +13,7 @@ public class TutorialTests
         Assert.Equal(Scenes.Tutorial, Application.loadedLevelName);
         host.Run("wait 1.5");
         Assert.Equal("Welcome, adventurer. Watch for the glowing move.", Play.Get<UILabel>("Subtitle").text);
+        Assert.False(Play.Get<TutorialManager>("TutorialManager").clipObj.GetComponent<GeneralPlayVideoClip>().HasFinishedPlaying);
         host.Run("wait 1.8");
         Assert.Equal("Press UP now to leap clear!", Play.Get<UILabel>("Subtitle").text);
         Assert.Equal(Yellow, Play.Get<UISprite>("UpIcon").color);
@@ -50,12 +51,21 @@ public class TutorialTests
     }
 
     [Fact]
-    public void CaptionsPassByThemselvesAndAMissedWindowFails()
+    public void CaptionsPassByThemselvesAndAMissedWindowFailsInACommaDecimalLocaleToo()
     {
-        Host host = Play.New();
-        host.Run("scene Scene_2_3_DragonsLair_Tutorial\nwait 2.8");
-        Assert.Equal(1, Play.Get<TutorialManager>("TutorialManager").subtitle_Index);
-        host.Run("wait 1.9");
-        Assert.Contains("Clip start DragonsLair/TutorialFail1.mp4", host.Log());
+        System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+        try
+        {
+            Host host = Play.New();
+            host.Run("scene Scene_2_3_DragonsLair_Tutorial\nwait 2.8");
+            Assert.Equal(1, Play.Get<TutorialManager>("TutorialManager").subtitle_Index);
+            host.Run("wait 1.9");
+            Assert.Contains("Clip start DragonsLair/TutorialFail1.mp4", host.Log());
+        }
+        finally
+        {
+            System.Globalization.CultureInfo.CurrentCulture = culture;
+        }
     }
 }

@@ -254,6 +254,11 @@ namespace UnityEngine
             }
             return Engine.StartCoroutine(this, routine);
         }
+
+        public void StopAllCoroutines()
+        {
+            Engine.coroutines.RemoveAll(c => c.owner == this);
+        }
     }
 
     public sealed class Coroutine
