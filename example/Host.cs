@@ -223,7 +223,6 @@ public class Host
     static void Drag(GameObject go, Vector2 delta)
     {
         UICamera.currentTouchID = -1;
-        UICamera.currentCamera = UnityEngine.Object.FindObjectOfType<Camera>();
         go.SendMessage("OnPress", true);
         go.SendMessage("OnDrag", delta);
         go.SendMessage("OnPress", false);

@@ -110,13 +110,13 @@ public class AchievementsMananger : MonoBehaviour {
 	{
 		// A refresh still adding items stops, so it adds none after this one's clear.
 		StopAllCoroutines();
-		StartCoroutine(RefreshLeaderBoard());
+		StartCoroutine(RefreshAchievements());
 	}
 
 	/// <summary>
 	/// Rebuilds the achievement list for the current game.
 	/// </summary>
-	public IEnumerator RefreshLeaderBoard()
+	public IEnumerator RefreshAchievements()
 	{
 		// first delete all the objects under the grid panel
 		if(GridPanel.childCount > 0)

@@ -15,7 +15,7 @@ public class CabinetOverlayFeedback : MonoBehaviour {
 	void Update () 
 	{
 		// With no active video controller, the overlay shows as half-transparent white.
-		Color newColor = new Color(1.0f, 1.0f, 1.0f, 0.5f);
+		Color newColor = Define.InactiveColor;
 		
 		if(GameManager.ActiveVideoController != null)
 		{

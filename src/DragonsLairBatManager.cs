@@ -36,7 +36,7 @@ public class DragonsLairBatManager : MonoBehaviour {
 				Vector3 newPos = new Vector3(-1600.0f, Random.Range(375.0f, -375.0f), 0.0f);
 				currentbats.transform.localPosition = newPos;
 
-				TweenPosition tp = currentbats.AddComponent<TweenPosition>() as TweenPosition;
+				TweenPosition tp = currentbats.AddComponent<TweenPosition>();
 				tp.duration = travelDuration;
 				tp.from = newPos;
 				tp.to = new Vector3(1600.0f, newPos.y, 0.0f);

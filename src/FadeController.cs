@@ -11,14 +11,14 @@ public class FadeController : MonoBehaviour {
     /// </summary>
     public void Reset()
     {
-        List<GameObject> temp = new List<GameObject>();
+        List<GameObject> children = new List<GameObject>();
 
         for (int i = 0; i < transform.childCount; i++)
         {
-            temp.Add(transform.GetChild(i).gameObject);
+            children.Add(transform.GetChild(i).gameObject);
         }
 
-        objs = temp.ToArray();
+        objs = children.ToArray();
     }
 
     /// <summary>

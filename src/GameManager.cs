@@ -470,14 +470,14 @@ public class GameManager : MonoBehaviour
 
         for (int i = 0; i < CurrentSceneList.Length; ++i)
         {
-            List<int> temp = new List<int>();
+            List<int> choices = new List<int>();
 
             for (int j = 0; j < CurrentSceneList[i].Length; ++j)
             {
-                temp.Add(j);
+                choices.Add(j);
             }
             
-            SceneChoices.Add(temp);
+            SceneChoices.Add(choices);
         }
 
         // instance is null until GameManager's Start has run, for example when this is called from

@@ -29,9 +29,9 @@ public class GenericShowHideObject : MonoBehaviour
         // in place of its own Show list.
         if (Define.CurrentGame == Define.CurrentGameType.SPACE_ACE && this.gameObject.name == "Play" && PlayerPrefs.GetString("SA_CurrentScene", "1") != "1")
         {
-            MainMenuBackgroundController temp = GetComponentInParent<MainMenuBackgroundController>();
-            temp.OpenContinueShield();
-            Show = new GameObject[1] { temp.ContinueShield };
+            MainMenuBackgroundController menu = GetComponentInParent<MainMenuBackgroundController>();
+            menu.OpenContinueShield();
+            Show = new GameObject[1] { menu.ContinueShield };
         }
 
         instance.StartCoroutine(FadeOut(Show, Hide));

@@ -111,17 +111,17 @@ public class HighScoreManager : MonoBehaviour
 			int _val = HighScores[i];
 
 			// instantiate the score prefab
-			GameObject role = GameObject.Instantiate(Resources.Load(LeaderBoardItemPrefab) as GameObject) as GameObject;
+			GameObject item = GameObject.Instantiate(Resources.Load(LeaderBoardItemPrefab) as GameObject) as GameObject;
 			
 			// set the prefab as a child of the scroll panel
-			role.transform.parent = GridPanel;
-			role.transform.localScale = Vector3.one;
-			role.transform.localPosition = currentPos;
+			item.transform.parent = GridPanel;
+			item.transform.localScale = Vector3.one;
+			item.transform.localPosition = currentPos;
 			
 			// call the SetValues function on the item to populate the rank, gamer tag and score.
 			// The rank for i == 0 should be 1, etc, 
 			// The bg should be enabled for all evens and disabled for all odds;
-			role.GetComponent<LeaderboardItem>().SetValues((i + 1), 
+			item.GetComponent<LeaderboardItem>().SetValues((i + 1), 
 			                                               _name, 
 			                                               _val, 
 			                                               (i % 2 == 0));

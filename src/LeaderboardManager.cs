@@ -38,16 +38,16 @@ public class LeaderboardManager : MonoBehaviour {
 		while(currentIndex <= numberOfItems)
 		{
 			// instantiate the score prefab
-			GameObject role = GameObject.Instantiate(Resources.Load(LeaderBoardItemPrefab) as GameObject) as GameObject;
+			GameObject item = GameObject.Instantiate(Resources.Load(LeaderBoardItemPrefab) as GameObject) as GameObject;
 			
 			// set the prefab as a child of the scroll panel
-			role.transform.parent = GridPanel;
-			role.transform.localScale = Vector3.one;
-			role.transform.localPosition = currentPos;
+			item.transform.parent = GridPanel;
+			item.transform.localScale = Vector3.one;
+			item.transform.localPosition = currentPos;
 
 			// call the SetValues function on the item to populate the rank, gamer tag and score.
 			// The bg should be enabled for all evens and disabled for all odds;
-			role.GetComponent<LeaderboardItem>().SetValues(currentIndex, 
+			item.GetComponent<LeaderboardItem>().SetValues(currentIndex, 
 			                                               "Test_Name_" + Random.Range(0,1000).ToString(),
 			                                               300000 - (currentIndex * 1000),
 			                                               (currentIndex % 2 == 0));

@@ -49,7 +49,6 @@ public class NGUIJoyStick : MonoBehaviour
 					mPressed = true;
 					mStarted = false;
 					CancelMovement ();
-					Transform t = UICamera.currentCamera.transform;
 				}
 			}
 			else if (mPressed && mTouchID == UICamera.currentTouchID)

@@ -92,23 +92,23 @@ public class TutorialManager : MonoBehaviour
 
         foreach (XmlNode node in xmlDoc.DocumentElement.ChildNodes)
         {
-            SubTitle temp = new SubTitle();
+            SubTitle subtitle = new SubTitle();
 
-            temp.key = node.SelectSingleNode("key").InnerText;
+            subtitle.key = node.SelectSingleNode("key").InnerText;
 
             // An unparsable time leaves 0, so that entry's window starts or ends at the very
             // beginning of the clip.
-            float.TryParse(node.SelectSingleNode("startTime").InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out temp.startTime);
-            float.TryParse(node.SelectSingleNode("endTime").InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out temp.endTime);
+            float.TryParse(node.SelectSingleNode("startTime").InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out subtitle.startTime);
+            float.TryParse(node.SelectSingleNode("endTime").InnerText, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out subtitle.endTime);
 
-            temp.action = (Define.ActionKeyType)System.Enum.Parse(typeof(Define.ActionKeyType), node.SelectSingleNode("action").InnerText);
+            subtitle.action = (Define.ActionKeyType)System.Enum.Parse(typeof(Define.ActionKeyType), node.SelectSingleNode("action").InnerText);
 
-            temp.DeathClip = node.SelectSingleNode("DeathClip").InnerText;
+            subtitle.DeathClip = node.SelectSingleNode("DeathClip").InnerText;
 
             // Case-sensitive match, so "True" or "TRUE" counts as false.
-            temp.Fade = node.SelectSingleNode("Fade").InnerText == "true";
+            subtitle.Fade = node.SelectSingleNode("Fade").InnerText == "true";
 
-            current_subtitles.Add(temp);
+            current_subtitles.Add(subtitle);
         }
     }
 

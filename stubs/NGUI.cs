@@ -134,7 +134,6 @@ public class UICamera : MonoBehaviour
 
     /// <summary>-1 is the left mouse button, 0 and up are fingers; the host sets these for a drag.</summary>
     public static int currentTouchID = -1;
-    public static Camera currentCamera;
     public static MouseOrTouch currentTouch = new MouseOrTouch();
 }
 
